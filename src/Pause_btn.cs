@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour; its Start and Update do nothing.
+/// </summary>
+public class Pause_btn : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+
+
+	}
+
+
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class VunglePlugin : MonoBehaviour {
+    
+    public static void VungleInit(string ID, GameObject gameobjectname)
+    {
+
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jo.Call("ADInit", ID, gameobjectname.name.ToString());
+
+    }
+
+    public static void VungleShow()
+    {
+
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jo.Call("ADShow");
+    }
+
+    public static void VungleShowIncentivized(bool ShowCloseButton, string Username)
+    {
+
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jo.Call("ADIncentivized", ShowCloseButton, Username);
+    }
+
+    public static void Toast(string Message)
+    {
+
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jo.Call("DoToast", Message);
+    }
+
+    public static void SetSoundEnabled(bool TrueOrFalse)
+    {
+
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jo.Call("SetSound",TrueOrFalse);
+    }
+    public static bool isAdAvailable()
+    {
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+
+        return jo.CallStatic<bool>("isAdAvailable");
+
+    }
+}
