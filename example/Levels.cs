@@ -14,15 +14,15 @@ public static class Levels
 	/// <summary>Objects of the running "Main" level.</summary>
 	public static GameObject player, label;
 
-	/// <summary>A clean engine as an Android phone on a local network, both levels registered,
-	/// after the first frame of "StartScene".</summary>
-	public static void Start(string dataPath)
+	/// <summary>A clean engine as an Android phone (unless told otherwise) on a local network,
+	/// both levels registered, after the first frame of "StartScene".</summary>
+	public static void Start(string dataPath, RuntimePlatform platform = RuntimePlatform.Android)
 	{
 		Engine.Reset();
 		Facebook.FB.Reset();
 		Screen.width = 800;
 		Screen.height = 480;
-		Application.platform = RuntimePlatform.Android;
+		Application.platform = platform;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.persistentDataPath = dataPath;
 		Engine.RegisterLevel("StartScene", BuildStartScene);
