@@ -91,13 +91,13 @@ namespace pellerex {
 		}
 
 		/// <summary>
-		/// Writes a zero high score beside the current score, so Load after this restores highScore
-		/// as 0.
+		/// Writes the high score beside the current score, so Load after this keeps highScore.
 		/// </summary>
 		public void Savescore() {
 			FileStream file = File.Create(saveFilePath);
 			BinaryWriter writer = new BinaryWriter(file);
 			GameData data = new GameData();
+			data.highScore = highScore;
 			data.savescore = score;
 			writer.Write(data.highScore);
 			writer.Write(data.savescore);
