@@ -2,6 +2,7 @@
 // what the player and the phone do. Textures and sounds are blank placeholders named after their
 // fields. The start (Program.cs) and the tests both use it.
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -15,11 +16,16 @@ public static class Levels
 	public static GameObject player, label;
 
 	/// <summary>A clean engine as an Android phone (unless told otherwise) on a local network,
-	/// both levels registered, after the first frame of "StartScene".</summary>
+	/// with the PlayerPrefs of the last launch from the data folder, both levels registered,
+	/// after the first frame of "StartScene".</summary>
 	public static void Start(string dataPath, RuntimePlatform platform = RuntimePlatform.Android)
 	{
 		Engine.Reset();
 		Facebook.FB.Reset();
+		string prefs = Path.Combine(dataPath, "prefs.txt");
+		if (File.Exists(prefs))
+			foreach (string[] pref in File.ReadAllLines(prefs).Select(l => l.Split('=')))
+				PlayerPrefs.SetInt(pref[0], int.Parse(pref[1]));
 		Screen.width = 800;
 		Screen.height = 480;
 		Application.platform = platform;
@@ -29,6 +35,13 @@ public static class Levels
 		Engine.RegisterLevel("Main", BuildMain);
 		Application.LoadLevel(0);
 		Wait(2 * frame);
+	}
+
+	/// <summary>At the end of a launch: keeps the PlayerPrefs in the data folder.</summary>
+	public static void SavePrefs()
+	{
+		File.WriteAllLines(Path.Combine(Application.persistentDataPath, "prefs.txt"),
+			PlayerPrefs.ints.Select(p => p.Key + "=" + p.Value));
 	}
 
 	public static void BuildStartScene()

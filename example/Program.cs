@@ -34,6 +34,7 @@ while ((line = Console.ReadLine()) != null)
 	if (!done) Console.WriteLine("nothing to do that on");
 	if (Print()) break;
 }
+Levels.SavePrefs();
 
 // Prints the screen and what was asked since the last call; true once the game has quit.
 static bool Print()

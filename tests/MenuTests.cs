@@ -51,10 +51,10 @@ public class MenuTests : GameTest
 		Assert.False(Drawn("bannerSpiderjump"));
 	}
 
-	static void Relaunch()
+	void Relaunch()
 	{
-		Application.LoadLevel("StartScene");
-		Levels.Wait(2 * Levels.frame);
+		Levels.SavePrefs();
+		Levels.Start(data);
 	}
 
 	[Fact]

@@ -83,9 +83,10 @@ namespace UnityEngine
 		public static void Quit() { Engine.asked.Add("Quit"); }
 	}
 
+	/// <summary>Keeps ints in memory; the host keeps them between launches.</summary>
 	public static class PlayerPrefs
 	{
-		internal static Dictionary<string, int> ints = new Dictionary<string, int>();
+		public static Dictionary<string, int> ints = new Dictionary<string, int>();
 
 		public static bool HasKey(string key) { return ints.ContainsKey(key); }
 		public static int GetInt(string key) { return ints.TryGetValue(key, out int value) ? value : 0; }
