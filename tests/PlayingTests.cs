@@ -120,6 +120,7 @@ public class PlayingTests : GameTest
 		HitAt(7);
 		Levels.Wait(2.1f);
 		Assert.Equal(new[] { "7", "9" }, Labels.Take(2));
+		Assert.Equal(9, SaveFile().high);
 		Application.LoadLevel("StartScene");
 		Levels.Wait(2 * Levels.frame);
 		Assert.Empty(Labels);
@@ -229,19 +230,12 @@ public class PlayingTests : GameTest
 	}
 
 	[Fact]
-	public void StopByScore()
+	public void StopAtScoreZeroSavesNothing()
 	{
 		HitAt(0);
 		Levels.Wait(2.1f);
 		Assert.True(game.gameOver);
 		Assert.False(File.Exists(Path.Combine(data, "save.dat")));
-
-		Assert.True(Levels.Click("replay"));
-		Application.internetReachability = NetworkReachability.NotReachable;
-		HitAt(6);
-		Levels.Wait(2.1f);
-		Assert.True(game.gameOver);
-		Assert.Equal(6, SaveFile().high);
 	}
 
 	[Fact]

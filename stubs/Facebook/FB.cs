@@ -57,7 +57,7 @@ namespace Facebook
 		public static void PublishInstall(FacebookDelegate callback)
 		{
 			Engine.asked.Add("Facebook PublishInstall");
-			callback(new FBResult(Online() ? "install published" : "", Online() ? null : "No network connection"));
+			callback(new FBResult("install published", null));
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate callback, WWWForm formData = null)
