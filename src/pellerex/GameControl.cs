@@ -247,7 +247,7 @@ namespace pellerex {
 							if(touch.phase == TouchPhase.Began
 								|| touch.phase == TouchPhase.Ended
 								|| touch.phase == TouchPhase.Moved) {
-									pTouchPosition = touch.position;
+									pTouchPosition = Camera.main.ScreenToWorldPoint(touch.position);
 									pTouchPhase = touch.phase;
 									break;
 								}
@@ -255,7 +255,7 @@ namespace pellerex {
 					}
 				} else if(Application.platform == RuntimePlatform.WindowsPlayer
 					|| Application.platform == RuntimePlatform.WindowsEditor) {
-					pTouchPosition = Input.mousePosition;
+					pTouchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 					pTouched = true;
 					
 					if(Input.GetButtonUp("Fire1")) {
@@ -268,8 +268,6 @@ namespace pellerex {
 						pTouched = false;
 					}
 				}
-				// Skipped while guiTouch is set, so the previous position is kept.
-				pTouchPosition = Camera.main.ScreenToWorldPoint(pTouchPosition);
 			}
 	
 			// When the delay set in Stop runs out, gameOver turns true and the end screen is
