@@ -284,8 +284,3 @@ namespace UnityEngine.SocialPlatforms
 		void ReportScore(long score, string board, Action<bool> callback);
 	}
 }
-
-// src/NativeDialogModes/eModes.cs imports the editor's namespace; nothing in it is used.
-namespace UnityEditor
-{
-}
