@@ -186,6 +186,7 @@ public sealed class facebook_code : MonoBehaviour
 
 		
 		byte[] screenshot = tex.EncodeToPNG ();
+		Destroy (tex);
 		
 		var wwwForm = new WWWForm ();
 		wwwForm.AddBinaryData ("image", screenshot, "InteractiveConsole.png");

@@ -364,9 +364,9 @@ namespace pellerex
 						AudioListener.pause = true;
 					}
 				}
-				// This second button sits on the same rectangle as the pause button and also fires
-				// during the save-me offer, but leaves AudioListener unpaused.
-				if (GUI.Button (new Rect (Screen.width * px, Screen.height * py, Screen.width / 8, Screen.height / 9), string.Empty, mystyle_rate)) {
+				// This second button sits on the same rectangle as the pause button and fires only
+				// while the game runs, so the save-me offer can't be paused unseen.
+				if (!gamect.stopped && GUI.Button (new Rect (Screen.width * px, Screen.height * py, Screen.width / 8, Screen.height / 9), string.Empty, mystyle_rate)) {
 					gamect.GUITouch ();
 					ispause = true;
 					Time.timeScale = 0;
@@ -464,6 +464,7 @@ namespace pellerex
 			statustext = "Connecting to facebook...";
 			// Encode texture into PNG
 			byte[] screenshot = tex.EncodeToPNG ();
+			Destroy (tex);
 
 			var wwwForm = new WWWForm ();
 			wwwForm.AddBinaryData ("image", screenshot, "InteractiveConsole.png");
