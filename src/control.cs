@@ -32,7 +32,7 @@ public class control : MonoBehaviour {
 	public float ax;
 	public float ay;
 	
-	int changeHero;
+	int bannerClicked;
 	int changeAds;
 	
 	bool showAds = false;
@@ -50,8 +50,8 @@ public class control : MonoBehaviour {
 		}
 		else
 		{
-			changeHero = PlayerPrefs.GetInt("obuutads1");
-			if(changeHero <= 0)
+			bannerClicked = PlayerPrefs.GetInt("obuutads1");
+			if(bannerClicked <= 0)
 			{
 				showAds = true;
 			}
@@ -61,20 +61,20 @@ public class control : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		var mWxu = Screen.width;
-		var mHxu = Screen.height;
+		var width = Screen.width;
+		var height = Screen.height;
 		
 		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),bg);
 		if(!showAds)
         {
-            GUI.DrawTexture (new Rect(mWxu * tx, mHxu * ty, mWxu * tw, mHxu * th), title);
-            GUI.DrawTexture (new Rect(mWxu * px, mHxu * py, mWxu/3, mHxu/6), btn_play);
-    		if (GUI.Button (new Rect(mWxu * px, mHxu * py, mWxu/3, mHxu/6), string.Empty, mystyle_play)) {
+            GUI.DrawTexture (new Rect(width * tx, height * ty, width * tw, height * th), title);
+            GUI.DrawTexture (new Rect(width * px, height * py, width/3, height/6), btn_play);
+    		if (GUI.Button (new Rect(width * px, height * py, width/3, height/6), string.Empty, mystyle_play)) {
                 Application.LoadLevel("Main");
     		}
     		
-            GUI.DrawTexture (new Rect(mWxu * rx, mHxu * ry, mWxu/7, mHxu/8), btn_rate);
-    		if (GUI.Button (new Rect(mWxu * rx, mHxu * ry, mWxu/7, mHxu/8), string.Empty, mystyle_rate)) {
+            GUI.DrawTexture (new Rect(width * rx, height * ry, width/7, height/8), btn_rate);
+    		if (GUI.Button (new Rect(width * rx, height * ry, width/7, height/8), string.Empty, mystyle_rate)) {
     			if(Application.platform == RuntimePlatform.Android)
     			{
 		            Application.OpenURL("https://play.google.com/store/apps/details?id=com.pellerex.spidermansmash");
@@ -89,8 +89,8 @@ public class control : MonoBehaviour {
     			}
     		}
     		
-            GUI.DrawTexture (new Rect(mWxu * sx, mHxu * sy, mWxu/7, mHxu/8), btn_score);
-    		if (GUI.Button (new Rect(mWxu * sx, mHxu * sy, mWxu/7, mHxu/8), string.Empty, mystyle_rate)) {
+            GUI.DrawTexture (new Rect(width * sx, height * sy, width/7, height/8), btn_score);
+    		if (GUI.Button (new Rect(width * sx, height * sy, width/7, height/8), string.Empty, mystyle_rate)) {
     			Social.localUser.Authenticate((bool success) => {
     				if (success) {
     					((GooglePlayGames.PlayGamesPlatform) Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID"); 
@@ -98,8 +98,8 @@ public class control : MonoBehaviour {
     			});
     		}
 
-            GUI.DrawTexture (new Rect(mWxu * ax, mHxu * ay, mWxu/4, mHxu/7), btn_ads);
-    		if (GUI.Button (new Rect(mWxu * ax, mHxu * ay, mWxu/4, mHxu/7), string.Empty, mystyle_removead)) {
+            GUI.DrawTexture (new Rect(width * ax, height * ay, width/4, height/7), btn_ads);
+    		if (GUI.Button (new Rect(width * ax, height * ay, width/4, height/7), string.Empty, mystyle_removead)) {
     			if(Application.platform == RuntimePlatform.Android)
     			{
 		            Application.OpenURL("https://play.google.com/store/apps/details?id=com.pellerex.spidermansmash.pro");
@@ -116,11 +116,11 @@ public class control : MonoBehaviour {
         }
         else
         {
-            GUI.DrawTexture(new Rect(0 + (mWxu/10), 0 + (mHxu/6), mWxu*0.8f, mHxu*0.8f), bannerAds);
-    		if (GUI.Button (new Rect(mWxu/10*8, mHxu/10*1.75f, mWxu/10, mHxu/10*1.5f), string.Empty, guistylenull)) {
+            GUI.DrawTexture(new Rect(width/10, height/6, width*0.8f, height*0.8f), bannerAds);
+    		if (GUI.Button (new Rect(width/10*8, height/10*1.75f, width/10, height/10*1.5f), string.Empty, guistylenull)) {
     			showAds = false;
     		}
-    		else if (GUI.Button (new Rect(0 + (mWxu/10), 0 + (mHxu/6), mWxu*0.8f, mHxu*0.8f), string.Empty, guistylenull)) {
+    		else if (GUI.Button (new Rect(width/10, height/6, width*0.8f, height*0.8f), string.Empty, guistylenull)) {
     			showAds = false;
                 PlayerPrefs.SetInt("obuutads1", 1);
                 Application.OpenURL("https://play.google.com/store/apps/details?id=com.pellerex.fantasyjump");
