@@ -40,7 +40,7 @@ namespace pellerex {
 		public bool skipvungle=false;
 		public bool tutorial=true;
 		public int getdatascore=0;
-		private string stt;
+		private string countdowntext;
 		private bool blocktip=false;
 		public bool lockifnonetwork=true;
 		private Color countdowncolor=Color.red;
@@ -154,14 +154,13 @@ namespace pellerex {
 	
 		public Vector2 touchPosition {
 			get {
-				return new Vector2(pTouchPosition.x, pTouchPosition.y);
+				return pTouchPosition;
 			}
 		}
 	
 		public TouchPhase touchPhase {
 			get {
-				int phase = (int)pTouchPhase;
-				return (TouchPhase)phase;
+				return pTouchPhase;
 			}
 		}
 	
@@ -201,25 +200,25 @@ namespace pellerex {
 
 				if(countdown<=3)
 				{
-					stt="3";
+					countdowntext="3";
 					countdowncolor=Color.red;
 				}
 				// Thresholds sit 0.1 above the whole numbers so each digit shows a little early; 4
 				// seconds gives a blank label first, then 3, 2, 1.
 				if(countdown<=2.1)
 				{
-					stt="2";
+					countdowntext="2";
 					if(!tutorial)	getdatascore=1;
 					countdowncolor=Color.yellow;
 				}
 				if(countdown<=1.1)
 				{
 					countdowncolor=Color.green;
-					stt="1";
+					countdowntext="1";
 				}
 				if(countdown<=0.1)
 				{
-					stt="";
+					countdowntext="";
 				}
 
 			}
@@ -301,7 +300,7 @@ namespace pellerex {
 				GUI.color =countdowncolor;
 
 				GUI.skin.label.fontSize=80;
-				GUI.Label(new Rect(Screen.width*0.46f,Screen.height*0.4f,Screen.width*1.7f,Screen.height*0.68f),stt);
+				GUI.Label(new Rect(Screen.width*0.46f,Screen.height*0.4f,Screen.width*1.7f,Screen.height*0.68f),countdowntext);
 
 			}
 
@@ -377,7 +376,7 @@ namespace pellerex {
 					if(score==4)
 					{	
 						countdown=0;
-						stt="";
+						countdowntext="";
 						// After four walls the tutorial is off for good in this session; later
 						// countdowns then set getdatascore.
 						tutorial=false;
