@@ -19,7 +19,7 @@ public sealed class facebook_code : MonoBehaviour
 	public float shx;
 	
 	public float shy;
-	private string stt;
+	private string statustext;
 	private int logagain=0;
 	/* FB Query to be set up from the editor*/
 	public string ApiQuery = "";
@@ -36,10 +36,10 @@ public sealed class facebook_code : MonoBehaviour
 	{
 		// Status text from callbacks is copied to the GUIText on the main loop, then cleared so it
 		// is written once.
-		if(stt!="")
+		if(statustext!="")
 		{
-			GetComponent<GUIText> ().text = stt;
-			stt="";
+			GetComponent<GUIText> ().text = statustext;
+			statustext="";
 		}
 
 
@@ -91,14 +91,14 @@ public sealed class facebook_code : MonoBehaviour
 
 		// The error is checked first; a missing error with no login means the player cancelled.
 		if (result.Error != null) {
-			stt="Error Response:\n" + result.Error;
+			statustext="Error Response:\n" + result.Error;
 		} 
 		else if (!FB.IsLoggedIn) {
-			stt="Login cancelled by Player";
+			statustext="Login cancelled by Player";
 		}
 
 		else {
-			stt="Login was successful!";
+			statustext="Login was successful!";
 
 		
 		}
@@ -156,13 +156,13 @@ public sealed class facebook_code : MonoBehaviour
 	{
 
 		if (!String.IsNullOrEmpty (result.Error)) {
-			stt="Error Response:\n" + result.Error;
+			statustext="Error Response:\n" + result.Error;
 		} 
 		else if (!ApiQuery.Contains ("/picture")) {
-			stt="Success Response:\n" + result.Text;
+			statustext="Success Response:\n" + result.Text;
 		} 
 		else {
-			stt="Success Response:\n";
+			statustext="Success Response:\n";
 		}
 
 
