@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class VunglePlugin : MonoBehaviour {
     
-    public static void VungleInit(string ID, GameObject gameobjectname)
+    public static void VungleInit(string ID, GameObject CallbackObject)
     {
 
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("ADInit", ID, gameobjectname.name.ToString());
+        jo.Call("ADInit", ID, CallbackObject.name);
 
     }
 
@@ -35,12 +35,12 @@ public class VunglePlugin : MonoBehaviour {
         jo.Call("DoToast", Message);
     }
 
-    public static void SetSoundEnabled(bool TrueOrFalse)
+    public static void SetSoundEnabled(bool Enabled)
     {
 
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("SetSound",TrueOrFalse);
+        jo.Call("SetSound",Enabled);
     }
     public static bool isAdAvailable()
     {
