@@ -134,7 +134,7 @@ namespace pellerex
 			{
 				// Destroy all other copies of the scrolling background
 				GameObject[] backgrounds = GameObject.FindGameObjectsWithTag("Background");
-				bool IsDestroy = false;
+				bool destroyOthers = false;
 				// Get distance of joint anchor to object's connected body anchor
 				if (rigidbody2D!=null && joint!=null)
 				{
@@ -150,16 +150,16 @@ namespace pellerex
 					// Other backgrounds are destroyed only once this object's spring joint has
 					// settled: anchor gap no more than minDistance and speed no more than
 					// minSpeed.
-					IsDestroy = distance <= minDistance && speed <= minSpeed;
+					destroyOthers = distance <= minDistance && speed <= minSpeed;
 				}
 				else
 				{
 					// Without a Rigidbody2D or SpringJoint2D there is nothing to wait for, so
 					// duplicates are removed on the first Update.
-					IsDestroy = true;
+					destroyOthers = true;
 				}
 
-				if (backgrounds != null && IsDestroy)
+				if (backgrounds != null && destroyOthers)
 				{
 					foreach (GameObject background in backgrounds)
 					{

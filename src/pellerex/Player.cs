@@ -138,7 +138,7 @@ public class Player : MonoBehaviour {
 				AudioSource.PlayClipAtPoint(audioScream, transform.position);
 			}
 			base.audio.Stop();
-			FlashingText FT = label.GetComponent<FlashingText>();
+			FlashingText flashingText = label.GetComponent<FlashingText>();
 			if (pState == STATE.PREPARING) 
 			{
 				label.guiText.text = "Too late";
@@ -151,7 +151,7 @@ public class Player : MonoBehaviour {
 			{
 				label.guiText.text = "Too late";
 			}
-			FT.Flash();
+			flashingText.Flash();
 			control.Stop();
 		}
 	}
